@@ -1,0 +1,35 @@
+using AcBlkRef_DB = Autodesk.AutoCAD.DatabaseServices.BlockReference;
+using AcPline_DB = Autodesk.AutoCAD.DatabaseServices.Polyline;
+using AcRxResBuf = Autodesk.AutoCAD.DatabaseServices.ResultBuffer;
+using CADUtils = PELREDEX_AutoCAD;
+using FENROTORUtils = Toolbox;
+using FENROTOR_Key = AlviRio;
+using LoadAssemblies = LoadSharedAssemblies;
+
+namespace BellaVio
+{
+
+/// <summary>
+/// Entry point the host loads with the add-in. Startup runs once per session through Initialize.
+/// </summary>
+public class StartUp_Class_0 : Autodesk.AutoCAD.Runtime.IExtensionApplication
+{
+	public StartUp_Class_0()
+	{
+		
+	}
+
+	public void Initialize()
+	{
+		// Shared assemblies must be patched into the domain before Init, because Init calls into
+		// those libraries.
+		LoadAssemblies.LoadSharedDlls.Patch(System.AppDomain.CurrentDomain, System.Reflection.Assembly.GetExecutingAssembly());
+		StartUp_Class_1.Init();
+	}
+
+	public void Terminate()
+	{
+		
+	}
+}
+}
