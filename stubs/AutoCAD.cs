@@ -195,27 +195,12 @@ namespace Autodesk.AutoCAD.DatabaseServices
         }
     }
 
-    public struct Extents3d
-    {
-        public Extents3d(Point3d min, Point3d max) { MinPoint = min; MaxPoint = max; }
-        public Point3d MinPoint { get; }
-        public Point3d MaxPoint { get; }
-    }
+    /// <summary>Nothing reads the extents, so the stand-in keeps none.</summary>
+    public struct Extents3d { }
 
     public abstract class Entity : DBObject
     {
-        internal abstract IEnumerable<Point3d> Points { get; }
-
-        public Extents3d GeometricExtents
-        {
-            get
-            {
-                var p = Points.ToList();
-                if (p.Count == 0)
-                    throw new InvalidOperationException("eInvalidExtents");
-                return new Extents3d(new Point3d(p.Min(q => q.X), p.Min(q => q.Y), p.Min(q => q.Z)), new Point3d(p.Max(q => q.X), p.Max(q => q.Y), p.Max(q => q.Z)));
-            }
-        }
+        public Extents3d GeometricExtents => default(Extents3d);
     }
 
     public class Line : Entity
@@ -223,7 +208,6 @@ namespace Autodesk.AutoCAD.DatabaseServices
         public Line(Point3d startPoint, Point3d endPoint) { StartPoint = startPoint; EndPoint = endPoint; }
         public Point3d StartPoint { get; }
         public Point3d EndPoint { get; }
-        internal override IEnumerable<Point3d> Points => new[] { StartPoint, EndPoint };
     }
 
     public class Polyline : Entity
@@ -233,7 +217,6 @@ namespace Autodesk.AutoCAD.DatabaseServices
         public int NumberOfVertices => vertices.Count;
         public void AddVertexAt(int index, Point2d pt, double bulge, double startWidth, double endWidth) => vertices.Insert(index, new Point3d(pt.X, pt.Y, 0));
         public Point3d GetPoint3dAt(int index) => vertices[index];
-        internal override IEnumerable<Point3d> Points => vertices;
     }
 
     public class BlockReference : Entity
@@ -241,10 +224,6 @@ namespace Autodesk.AutoCAD.DatabaseServices
         public BlockReference(Point3d position, ObjectId blockTableRecord) { Position = position; BlockTableRecord = blockTableRecord; }
         public Point3d Position { get; }
         public ObjectId BlockTableRecord { get; }
-
-        internal override IEnumerable<Point3d> Points =>
-            ((DatabaseServices.BlockTableRecord)BlockTableRecord.Target).SelectMany(id => ((Entity)id.Target).Points)
-                .Select(p => new Point3d(p.X + Position.X, p.Y + Position.Y, p.Z + Position.Z));
     }
 
     public class BlockTableRecord : DBObject, IEnumerable<ObjectId>
@@ -266,9 +245,8 @@ namespace Autodesk.AutoCAD.DatabaseServices
 
     public struct DBDictionaryEntry
     {
-        public DBDictionaryEntry(string key, ObjectId value) { Key = key; Value = value; }
+        public DBDictionaryEntry(string key) { Key = key; }
         public string Key { get; }
-        public ObjectId Value { get; }
     }
 
     public class DBDictionary : DBObject, IEnumerable<DBDictionaryEntry>
@@ -280,7 +258,7 @@ namespace Autodesk.AutoCAD.DatabaseServices
         /// <summary>Throws for a missing key, as AutoCAD does.</summary>
         public ObjectId GetAt(string entryName) => entries[entryName];
 
-        public IEnumerator<DBDictionaryEntry> GetEnumerator() => entries.Select(e => new DBDictionaryEntry(e.Key, e.Value)).GetEnumerator();
+        public IEnumerator<DBDictionaryEntry> GetEnumerator() => entries.Keys.Select(key => new DBDictionaryEntry(key)).GetEnumerator();
         IEnumerator IEnumerable.GetEnumerator() => GetEnumerator();
     }
 
