@@ -171,11 +171,11 @@ public class md_XClipClean_Commands
     {
         bool isValid = false;
 
-        // The first four characters must parse as a number. For example "24.3…" becomes 24.3,
-        // which passes when the maximum is 25.
+        // The first four characters must parse as a number with a dot for decimals, whatever the
+        // host's culture. For example "24.3…" becomes 24.3, which passes when the maximum is 25.
         var version = Autodesk.AutoCAD.ApplicationServices.Core.Application.GetSystemVariable(StringData.StringTable.GetString13());
         double result;
-        if (version != null && double.TryParse(version.ToString().Substring(0, 4), out result))
+        if (version != null && double.TryParse(version.ToString().Substring(0, 4), System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out result))
         {
             if (result <= maxversion)
                 isValid = true;
@@ -255,8 +255,9 @@ public class md_XClipClean_Commands
                 }
             }
         }
-        catch (Exception)
+        catch (Exception ex)
         {
+            CADUtils.Commons1.ThisEditor().WriteMessage(StringData.StringTable.GetString12() + ex.Message);
         }
 
         lspXClipClean_Result = new AcRxTV((int)LispDataType.Nil);
@@ -279,8 +280,8 @@ public class md_XClipClean_Commands
         object lspIsXClipBlock_Result;
 
         // Only the first ObjectId argument is checked, and the break stops the loop after it
-        // whatever the result. Other argument types are skipped.
-        foreach (var arg in args.AsArray())
+        // whatever the result. Other argument types, or no arguments at all, give nil.
+        foreach (var arg in args?.AsArray() ?? new AcRxTV[0])
         {
             if (arg.TypeCode == (short)LispDataType.ObjectId)
             {

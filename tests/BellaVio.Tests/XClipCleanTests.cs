@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.Linq;
 using System.Windows.Forms;
 using Autodesk.AutoCAD.DatabaseServices;
@@ -65,6 +66,18 @@ public class XClipCleanTests
         Assert.True(md_XClipClean_Commands.ValidCadVersion(25));
         CoreApplication.SetSystemVariable("ACADVER", "26.0");
         Assert.False(md_XClipClean_Commands.ValidCadVersion(25));
+
+        var culture = CultureInfo.CurrentCulture;
+        CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+        try
+        {
+            CoreApplication.SetSystemVariable("ACADVER", "24.3s (LMS Tech)");
+            Assert.True(md_XClipClean_Commands.ValidCadVersion(25));
+        }
+        finally
+        {
+            CultureInfo.CurrentCulture = culture;
+        }
     }
 
     [Fact]
