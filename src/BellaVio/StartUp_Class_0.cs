@@ -1,9 +1,3 @@
-using AcBlkRef_DB = Autodesk.AutoCAD.DatabaseServices.BlockReference;
-using AcPline_DB = Autodesk.AutoCAD.DatabaseServices.Polyline;
-using AcRxResBuf = Autodesk.AutoCAD.DatabaseServices.ResultBuffer;
-using CADUtils = PELREDEX_AutoCAD;
-using FENROTORUtils = Toolbox;
-using FENROTOR_Key = AlviRio;
 using LoadAssemblies = LoadSharedAssemblies;
 
 namespace BellaVio

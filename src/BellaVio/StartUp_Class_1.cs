@@ -1,5 +1,3 @@
-using AcEd = Autodesk.AutoCAD.EditorInput.Editor;
-using AcRxResBuf = Autodesk.AutoCAD.DatabaseServices.ResultBuffer;
 using CADUtils = PELREDEX_AutoCAD;
 using FENROTORUtils = Toolbox;
 using FENROTOR_Key = AlviRio;

@@ -2,14 +2,11 @@ using System;
 using System.Collections.Generic;
 using AcBlkRef = Autodesk.AutoCAD.DatabaseServices.BlockReference;
 using AcBlkTblRec = Autodesk.AutoCAD.DatabaseServices.BlockTableRecord;
-using AcEd = Autodesk.AutoCAD.EditorInput.Editor;
 using AcObjId = Autodesk.AutoCAD.DatabaseServices.ObjectId;
 using AcPline = Autodesk.AutoCAD.DatabaseServices.Polyline;
 using AcRxRBuf = Autodesk.AutoCAD.DatabaseServices.ResultBuffer;
 using AcRxTV = Autodesk.AutoCAD.DatabaseServices.TypedValue;
-using AcTransaction = Autodesk.AutoCAD.DatabaseServices.Transaction;
 using CADUtils = PELREDEX_AutoCAD;
-using CADConsts = PELREDEX_AutoCAD.Commons2;
 using FENROTORKey = AlviRio;
 using Win_Forms = System.Windows.Forms;
 
