@@ -46,7 +46,6 @@ public class md_XClipClean_Commands
     /// </summary>
     private static bool isCopyClip;
     private static string ResposeCode = StringData.StringTable.GetString7();
-    private static byte cnt = 0;
     /// <summary>
     /// Counts calls made while running on a trial. It goes back to zero once a full license is
     /// seen. The sixth trial call in a row is refused.
@@ -126,10 +125,8 @@ public class md_XClipClean_Commands
                     var extents = BlockRef.GeometricExtents;
 
                     var pts = new List<Autodesk.AutoCAD.Geometry.Point3d>();
-                    // Every vertex is taken, from 0 up to NumberOfVertices - 1 inclusive. For 4
-                    // vertices that is indexes 0 to 3.
-                    check = (BoundPline.NumberOfVertices - 1);
-                    for (int i = 0, loopTo = check; i <= loopTo; i++)
+                    // Every vertex is taken. For 4 vertices that is indexes 0 to 3.
+                    for (int i = 0; i < BoundPline.NumberOfVertices; i++)
                         pts.Add(BoundPline.GetPoint3dAt(i));
 
                     var trimObjs = CADUtils.Geometry.GeoTrimWindow.TrimWindow(pts, new AcObjId[] {BlockRef.Id}, mDwg);
@@ -195,15 +192,11 @@ public class md_XClipClean_Commands
     [Autodesk.AutoCAD.Runtime.LispFunction("l+XClipClean")]
     public static object lspXClipClean(AcRxRBuf args = null)
     {
-
-        object lspXClipClean_Result;
-
         // Versions above 25 are refused before anything is read from the arguments.
         if (!ValidCadVersion(25d))
         {
             Win_Forms.MessageBox.Show(StringData.StringTable.GetString14(), StringData.StringTable.GetString15(), Win_Forms.MessageBoxButtons.OK, Win_Forms.MessageBoxIcon.Information);
-            lspXClipClean_Result = false;
-            return lspXClipClean_Result;
+            return false;
         }
 
         int cnt = 0;
@@ -234,10 +227,7 @@ public class md_XClipClean_Commands
                     }
                     else
                     {
-                        if (arg.TypeCode == (short)LispDataType.T_atom)
-                            isCopyClip = true;
-                        else
-                            isCopyClip = false;
+                        isCopyClip = arg.TypeCode == (short)LispDataType.T_atom;
                         // XClipClean commits its own transaction. The outer one is committed only
                         // after it succeeds.
                         if (!XClipClean(BlkRef, plinebound))
@@ -245,10 +235,9 @@ public class md_XClipClean_Commands
                             break;
                         }
                         mDwg.Transaction.Commit();
-                        lspXClipClean_Result = new AcRxTV((int)LispDataType.T_atom);
-                        return lspXClipClean_Result;
+                        return new AcRxTV((int)LispDataType.T_atom);
                     }
-                    cnt = (cnt + 1);
+                    cnt++;
                 }
             }
         }
@@ -257,9 +246,7 @@ public class md_XClipClean_Commands
             CADUtils.Commons1.ThisEditor().WriteMessage(StringData.StringTable.GetString12() + ex.Message);
         }
 
-        lspXClipClean_Result = new AcRxTV((int)LispDataType.Nil);
-
-        return lspXClipClean_Result;
+        return new AcRxTV((int)LispDataType.Nil);
     }
 
 	#endregion
@@ -273,9 +260,6 @@ public class md_XClipClean_Commands
     [Autodesk.AutoCAD.Runtime.LispFunction("l+IsXClipBlock")]
     public static object lspIsXClipBlock(AcRxRBuf args = null)
     {
-
-        object lspIsXClipBlock_Result;
-
         // Only the first ObjectId argument is checked, and the break stops the loop after it
         // whatever the result. Other argument types, or no arguments at all, give nil.
         foreach (var arg in args?.AsArray() ?? new AcRxTV[0])
@@ -291,8 +275,7 @@ public class md_XClipClean_Commands
                         var BlkRef = (AcBlkRef)mDwg.Transaction.GetObject(idBlk, Autodesk.AutoCAD.DatabaseServices.OpenMode.ForRead);
                         if (IsXClipBlock(BlkRef, mDwg))
                         {
-					        lspIsXClipBlock_Result = new AcRxTV((int)LispDataType.T_atom);
-                            return lspIsXClipBlock_Result;
+                            return new AcRxTV((int)LispDataType.T_atom);
                         }
                     }
                 }
@@ -304,9 +287,7 @@ public class md_XClipClean_Commands
             }
         }
 
-        lspIsXClipBlock_Result = new AcRxTV((int)LispDataType.Nil);
-
-        return lspIsXClipBlock_Result;
+        return new AcRxTV((int)LispDataType.Nil);
     }
 
 	#endregion
@@ -318,7 +299,6 @@ public class md_XClipClean_Commands
     /// </summary>
     public static bool IsXClipBlock(AcBlkRef BlockRef, CADUtils.AcadDrawing mDwg)
     {
-        bool IsXClipBlock_Result = default;
         var ed = CADUtils.Commons1.ThisEditor();
         var dtRec = (AcBlkTblRec)mDwg.Transaction.GetObject(BlockRef.BlockTableRecord,Autodesk.AutoCAD.DatabaseServices.OpenMode.ForRead);
         // Blocks from an external reference are reported to the editor and always treated as not
@@ -326,7 +306,7 @@ public class md_XClipClean_Commands
         if (dtRec.IsFromExternalReference)
         {
             ed.WriteMessage(StringData.StringTable.GetString16());
-            return IsXClipBlock_Result;
+            return false;
         }
 
         try
@@ -340,12 +320,10 @@ public class md_XClipClean_Commands
                 {
                     while (enumerator.MoveNext())
                     {
-                        // The key comparison is case-sensitive, because the text-compare flag is
-                        // false.
-                        if (Microsoft.VisualBasic.CompilerServices.Operators.ConditionalCompareObjectEqual(enumerator.Current.Key, StringData.StringTable.GetString18(), false))
+                        // The key comparison is case-sensitive.
+                        if (enumerator.Current.Key == StringData.StringTable.GetString18())
                         {
-                            IsXClipBlock_Result = true;
-                            return IsXClipBlock_Result;
+                            return true;
                         }
                     }
                 }
@@ -354,9 +332,7 @@ public class md_XClipClean_Commands
         catch (Exception)
         {
         }
-        IsXClipBlock_Result = false;
-
-        return IsXClipBlock_Result;
+        return false;
     }
 }
 }
