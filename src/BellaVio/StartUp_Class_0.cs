@@ -8,11 +8,6 @@ namespace BellaVio
 /// </summary>
 public class StartUp_Class_0 : Autodesk.AutoCAD.Runtime.IExtensionApplication
 {
-	public StartUp_Class_0()
-	{
-		
-	}
-
 	public void Initialize()
 	{
 		// Shared assemblies must be patched into the domain before Init, because Init calls into

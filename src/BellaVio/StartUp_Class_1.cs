@@ -16,11 +16,6 @@ public class StartUp_Class_1
 	/// </summary>
 	internal static FENROTOR_Key.License license;
 
-	public StartUp_Class_1()
-	{
-		
-	}
-
 	public static void Terminate()
 	{
 		
